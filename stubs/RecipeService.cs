@@ -28,9 +28,10 @@ namespace Lorrovik.Stubs
                 else
                 {
                     var recipes = JsonConvert.DeserializeObject<List<Recipe>>(File.ReadAllText("recipes.json"));
-                    Recipe recipe = recipes.Count == 0 ? null : recipes[DateTime.Now.DayOfYear % recipes.Count];
-                    if (recipe != null)
+                    Recipe recipe = null;
+                    if (recipes.Count > 0)
                     {
+                        recipe = recipes[DateTime.Now.DayOfYear % recipes.Count];
                         recipe.ImagePath = address + "images/" + recipe.ServerId + "-" + context.Request.QueryString["size"] + ".jpg";
                     }
                     response.OutputStream.Write(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(recipe)));
