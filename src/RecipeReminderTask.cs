@@ -83,7 +83,7 @@ namespace Lorrovik.BackgroundTasks
         {
             bool result = true;
 
-            global::Windows.UI.Notifications.ToastNotifier notifier = Windows.UI.Notifications.ToastNotificationManager.CreateToastNotifier();
+            ToastNotifier notifier = ToastNotificationManager.CreateToastNotifier();
 
             switch (notifier.Setting)
             {
